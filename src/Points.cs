@@ -196,9 +196,8 @@ public class Points : MonoBehaviour
             }
             // The frame index is point * 14 / totalPoint with integer division, so with totalPoint
             // 100 and 15 frames, point 0-7 picks frame 0, point 70 picks frame 9, and point 100
-            // picks index 14, the seasonal full sphere; a point above 107 would index past the
-            // list.
-            gameObject.transform.FindChild("Fill").gameObject.GetComponent<SpriteRenderer>().sprite = loadFrames[point * 14/ totalPoint];
+            // picks index 14, the seasonal full sphere, which stays past 107 points.
+            gameObject.transform.FindChild("Fill").gameObject.GetComponent<SpriteRenderer>().sprite = loadFrames[Mathf.Min(point * 14/ totalPoint, frameNumber - 1)];
             if (point>=neededPoint)
             {
                 GetComponent<Animator>().enabled = true;
