@@ -213,7 +213,7 @@ public class Points : MonoBehaviour
 					    // "(Clone)" name there, so Reset and DestroyDestination can remove it.
 					    GameObject newDestinationTapeshSound = Instantiate(DestinationTapeshSound,Camera.main.transform.position,new Quaternion(0,0,0,0)) as GameObject;
                         newDestinationTapeshSound.transform.parent = Camera.main.transform;
-                        newDestinationTapeshSound.transform.localPosition = Camera.main.transform.position;
+                        newDestinationTapeshSound.transform.localPosition = new Vector3(0,0,0);
                         
                     }
                 }
