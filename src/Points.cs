@@ -179,10 +179,10 @@ public class Points : MonoBehaviour
             // contact's x offset.
             if (point == 1)
             {
-                Vector2 SphereTransform = transform.position;
-                Vector2 VectorPlus = collision.contacts[0].point - SphereTransform;
-                float Angle = Vector2.Angle(new Vector2(0, -1), collision.contacts[0].point - SphereTransform);
-                if (VectorPlus.x < 0)
+                Vector2 spherePosition = transform.position;
+                Vector2 contactOffset = collision.contacts[0].point - spherePosition;
+                float Angle = Vector2.Angle(new Vector2(0, -1), collision.contacts[0].point - spherePosition);
+                if (contactOffset.x < 0)
                 {
                     Angle = Angle * -1;
                 }
