@@ -190,7 +190,7 @@ public class Points : MonoBehaviour
             }
             // At 100 points the fill is the full sphere sprite, so it goes back to its starting
             // rotation.
-            if (point == 100)
+            if (point == totalPoint)
             {
                 transform.FindChild("Fill").rotation = firstRotation;
             }
