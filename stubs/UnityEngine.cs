@@ -68,8 +68,7 @@ namespace UnityEngine
 		// Takes the name alone: the one prefab the scripts clone holds no components.
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
-			GameObject source = (GameObject)original;
-			GameObject clone = new GameObject(source.name + "(Clone)");
+			GameObject clone = new GameObject(original.name + "(Clone)");
 			clone.transform.position = position;
 			clone.transform.rotation = rotation;
 			return clone;
