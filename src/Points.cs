@@ -181,7 +181,7 @@ public class Points : MonoBehaviour
             {
                 Vector2 spherePosition = transform.position;
                 Vector2 contactOffset = collision.contacts[0].point - spherePosition;
-                float Angle = Vector2.Angle(new Vector2(0, -1), collision.contacts[0].point - spherePosition);
+                float Angle = Vector2.Angle(new Vector2(0, -1), contactOffset);
                 if (contactOffset.x < 0)
                 {
                     Angle = Angle * -1;
